@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections;
+
+[RequireComponent(typeof(CsTriggerController))]
+public class CsLightSwitch : MonoBehaviour 
+{
+	public CsLightParameters[] lightOFF;
+	public CsLightParameters[] lightON;
+	
+	void OnTriggerCall () 
+	{
+		StartCoroutine(LightON());
+		StartCoroutine(LightOFF());
+	}
+	
+	IEnumerator LightON()
+	{
+		bool go = true;
+		int count = lightON.Length;
+		
+		for(int i = 0; i < count; i++)
+		{
+			lightON[i].GetComponent<Light>().enabled = true;
+		}
+		
+		while(go)
+		{
+			for(int i = 0; i < count; i++)
+			{
+				lightON[i].GetComponent<Light>().intensity += lightON[i].intensity * Time.deltaTime;	
+			}
+			yield return 0;
+			if(lightON.Length == 0 || lightON[0].GetComponent<Light>().intensity > lightON[0].intensity)
+				go = false;
+		}
+		for(int i = 0; i < count; i++)
+		{
+			lightON[i].GetComponent<Light>().intensity = lightON[i].intensity;
+		}
+	}
+	
+	IEnumerator LightOFF()
+	{
+		bool go = true;
+		int count = lightOFF.Length;
+		
+		while(go)
+		{
+			for(int i = 0; i < count; i++)
+			{
+				lightOFF[i].GetComponent<Light>().intensity -= lightOFF[i].intensity * Time.deltaTime;	
+			}
+			yield return 0;
+			if(lightOFF.Length == 0 || lightOFF[0].GetComponent<Light>().intensity <= 0)
+				go = false;
+		}
+		for(int i = 0; i < count; i++)
+		{
+			lightOFF[i].GetComponent<Light>().enabled = false;
+		}
+	}
+}

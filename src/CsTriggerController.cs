@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CsTriggerController : MonoBehaviour 
+{
+	void OnTriggerEnter (Collider other) 
+	{
+		gameObject.SendMessage("OnTriggerCall");
+	}
+}
